@@ -5,11 +5,11 @@ namespace wellaNex.Interface.AutoMapperProfile
 {
     public class tsbPayeeProfile : Profile
     {
-        protected override void Configure()
+        public tsbPayeeProfile()
         {
             // Maps in both directions so stored payees and DTOs convert either way.
-            Mapper.CreateMap<tsbPayee, Domain.DTOs.tsbPayeeDTO>();
-            Mapper.CreateMap<Domain.DTOs.tsbPayeeDTO, tsbPayee>();
+            CreateMap<tsbPayee, Domain.DTOs.tsbPayeeDTO>();
+            CreateMap<Domain.DTOs.tsbPayeeDTO, tsbPayee>();
         }
     }
 }
