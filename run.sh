@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# wellaNex on this machine: build, start and stop the stand-in database and the site, run the tests.
+# wellaNex on this machine: build, start and stop the stand-in database and the site (fastcgi-mono-server4
+# behind nginx, all on 127.0.0.1; open http://127.0.0.1:8080/FrmwellaNex_tsbPayee/Default.aspx), run the tests.
 #   bash run.sh start | stop | test
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -24,10 +25,17 @@ start() {
   python3 stubs/tds_sqlite.py $DB_PORT "$RUN/wellaNex.db" 005_wellaNexWeb/src/App_Data/wellaNex.sql > "$RUN/db.log" 2>&1 &
   echo $! > "$RUN/db.pid"
   wait_port $DB_PORT
+  MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$PWD/005_wellaNexWeb/src" /socket=tcp:127.0.0.1:9000 > "$RUN/fcgi.log" 2>&1 &
+  echo $! > "$RUN/fcgi.pid"
+  mkdir -p "$RUN/tmp"
+  nginx -p "$RUN" -c "$PWD/host/nginx.conf" > "$RUN/nginx.log" 2>&1 &
+  echo $! > "$RUN/nginx.pid"
+  wait_port 9000
+  wait_port 8080
 }
 
 stop() {
-  for name in db; do
+  for name in nginx fcgi db; do
     [ -f "$RUN/$name.pid" ] && kill "$(cat "$RUN/$name.pid")" 2> /dev/null || true
     rm -f "$RUN/$name.pid"
   done

@@ -9,13 +9,21 @@ using Xunit;
 
 namespace wellaNex.Tests
 {
-    public class DataTests
+    /// <summary>
+    /// The payee service as the site's start sets it up.
+    /// </summary>
+    public static class Payees
     {
-        static DataTests()
+        public static readonly tsbPayeeService Service = new tsbPayeeService();
+
+        static Payees()
         {
             Mapper.Initialize(cfg => cfg.AddProfile<tsbPayeeProfile>());
         }
+    }
 
+    public class DataTests
+    {
         [Fact]
         public void GetSystemNoCountsOnPerYear()
         {
@@ -30,7 +38,7 @@ namespace wellaNex.Tests
         [Fact]
         public void UpdateAndDeleteTouchOnlyTheRowOfTheirKeys()
         {
-            var vService = new tsbPayeeService();
+            var vService = Payees.Service;
             foreach (string vKind in new[] { "1", "2" })
                 vService.NewData(new Domain.DTOs.tsbPayeeDTO { tsbPayeeNo = "T0000001", tsbPayeeKind = vKind, tsbPayeeName = "Row" + vKind });
 

@@ -20,7 +20,7 @@ using wellaNex.Domain.DTOs;
 using tsbCityT.Interface.Service;
 using tsbCityT.Domain.DTOs;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using tsbCityAreaT.Interface.Service;
 using tsbCityAreaT.Domain.DTOs;

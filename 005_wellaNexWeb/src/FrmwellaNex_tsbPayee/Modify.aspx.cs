@@ -13,7 +13,7 @@ using Core.BaseForm;
 using MyLibrary;
 using MyLibrary.Plugin;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using ShareTable.DAO;
 
