@@ -18,6 +18,14 @@ namespace MyLibrary.Plugin
         }
 
         /// <summary>
+        /// 名稱長於 pPrefixLength 碼的輸入欄位（文字方塊、下拉式清單），含各層子控制項。
+        /// </summary>
+        public static IEnumerable<Control> GetInputControls(this ControlCollection pControls, int pPrefixLength)
+        {
+            return pControls.GetAllControls().Where(c => c is IEditableTextControl && c.ID != null && c.ID.Length > pPrefixLength);
+        }
+
+        /// <summary>
         /// 設定 pID 控制項的值；下拉式清單依 pType 以值或顯示文字選取，查無項目時不變。
         /// </summary>
         public static void SetControlValue(this Control pParent, string pID, string pValue, EnumExt.ControlValueType pType = EnumExt.ControlValueType.value)
@@ -72,7 +80,7 @@ namespace MyLibrary.Plugin
         /// </summary>
         public static void GetControlsValue<T>(this Control pParent, T pData)
         {
-            foreach (Control vControl in pParent.Controls.GetAllControls().Where(c => c is IEditableTextControl && c.ID != null && c.ID.Length > 3))
+            foreach (Control vControl in pParent.Controls.GetInputControls(3))
             {
                 PropertyInfo vProperty = typeof(T).GetProperty(vControl.ID.Substring(3));
                 string vText = ((ITextControl)vControl).Text;

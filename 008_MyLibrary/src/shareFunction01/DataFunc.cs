@@ -13,7 +13,7 @@ namespace shareFunction01
         /// </summary>
         public static Dictionary<string, string> GetSearchData(Control pPanel, string pKeyPrefix)
         {
-            return pPanel.Controls.GetAllControls().Where(c => c is IEditableTextControl && c.ID != null && c.ID.Length > 3)
+            return pPanel.Controls.GetInputControls(3)
                 .ToDictionary(c => pKeyPrefix + c.ID.Substring(3), c => ((ITextControl)c).Text);
         }
 
@@ -25,7 +25,7 @@ namespace shareFunction01
             if (pValues == null)
                 return;
             string vValue;
-            foreach (Control vControl in pControls.GetAllControls().Where(c => c is IEditableTextControl && c.ID != null && c.ID.Length > pPrefixLength))
+            foreach (Control vControl in pControls.GetInputControls(pPrefixLength))
             {
                 if (pValues.TryGetValue(vControl.ID.Substring(pPrefixLength), out vValue))
                     ((ITextControl)vControl).Text = vValue;
