@@ -9,7 +9,7 @@ using Xunit;
 namespace wellaNex.Tests
 {
     /// <summary>
-    /// Eleven payees A0000001..A0000011, the first by number, so ten stand on the first page.
+    /// Eleven payees A0000001..A0000011, the first by number, so ten stand on the first page; the last has no area.
     /// </summary>
     public class ListPayees
     {
@@ -17,7 +17,7 @@ namespace wellaNex.Tests
         {
             for (int i = 1; i <= 11; i++)
                 Payees.Service.NewData(new tsbPayeeDTO { tsbPayeeNo = "A" + i.ToString("D7"), tsbPayeeKind = "3", tsbYear = 2026, tsbPayeeName = "List" + i,
-                    tsbPayeeRoleNo = "02", tsbPayeePropertyNo = "2", tsbCityID = "2", tsbCityAreaNo = "231" });
+                    tsbPayeeRoleNo = "02", tsbPayeePropertyNo = "2", tsbCityID = "2", tsbCityAreaNo = i == 11 ? "" : "231" });
         }
     }
 
@@ -48,7 +48,8 @@ namespace wellaNex.Tests
             Assert.Null(Row(vPage, "A0000011"));
             Assert.Equal(10, Regex.Matches(vPage, "Modify.aspx\\?formStatus=Edit").Count);
 
-            vPage = _Web.Get("Default.aspx?pageIndex=1");
+            vPage = _Web.Get("Default.aspx?pageIndex=1&selectedIndex=1");
+            Assert.Contains("Default.aspx?pageIndex=1&amp;selectedIndex=0\"", vPage);
             Assert.NotNull(Row(vPage, "A0000011"));
             Assert.Null(Row(vPage, "A0000001"));
         }

@@ -223,7 +223,7 @@ namespace wellaNex.Web.FrmwellaNex_tsbPayee
                     if (hlk != null)
                     {
                         
-                        Regex reg = new Regex("selectedIndex=.+?");
+                        Regex reg = new Regex("selectedIndex=[^&]*");
                         if (reg.IsMatch(queryString))
                         {
                             tempValue = reg.Replace(queryString.Replace("&WIN=0", ""), "selectedIndex=" + e.Row.RowIndex);
@@ -240,12 +240,12 @@ namespace wellaNex.Web.FrmwellaNex_tsbPayee
 
                         if (this.PageBar.PageIndex == 0)
                         {
-                            Regex resetPageIndex = new Regex("pageIndex=.+?");
+                            Regex resetPageIndex = new Regex("pageIndex=[^&]*");
                             if (resetPageIndex.IsMatch(tempValue))
                                 tempValue = resetPageIndex.Replace(tempValue, "pageIndex=0");
                         }
 
-                        hlk.NavigateUrl = Server.HtmlEncode(tempValue);
+                        hlk.NavigateUrl = tempValue;
                     }
 
 
@@ -259,16 +259,16 @@ namespace wellaNex.Web.FrmwellaNex_tsbPayee
 
                     tempValue = "";
 
-                    tempValue = _tsbCityService.SelectDataByKeys(data.tsbCityID).FirstOrDefault().tsbCityName;
+                    tempValue = _tsbCityService.SelectDataByKeys(data.tsbCityID).FirstOrDefault()?.tsbCityName;
                     rowControl.SetControlValue("lbl_tsbCityID", tempValue, EnumExt.ControlValueType.text);
 
-                    tempValue = _tsbCityAreaService.SelectDataByKeys(data.tsbCityID, data.tsbCityAreaNo).FirstOrDefault().tsbCityAreaName;
+                    tempValue = _tsbCityAreaService.SelectDataByKeys(data.tsbCityID, data.tsbCityAreaNo).FirstOrDefault()?.tsbCityAreaName;
                     rowControl.SetControlValue("lbl_tsbCityAreaNo", tempValue, EnumExt.ControlValueType.text);
 
-                    tempValue = _tsbPayeeRoleService.SelectDataByKeys(data.tsbPayeeRoleNo).FirstOrDefault().tsbPayeeRoleName;
+                    tempValue = _tsbPayeeRoleService.SelectDataByKeys(data.tsbPayeeRoleNo).FirstOrDefault()?.tsbPayeeRoleName;
                     rowControl.SetControlValue("lbl_tsbPayeeRoleNo", tempValue, EnumExt.ControlValueType.text);
 
-                    tempValue = _tsbPayeePropertyService.SelectDataByKeys(data.tsbPayeePropertyNo).FirstOrDefault().tsbPayeePropertyName;
+                    tempValue = _tsbPayeePropertyService.SelectDataByKeys(data.tsbPayeePropertyNo).FirstOrDefault()?.tsbPayeePropertyName;
                     rowControl.SetControlValue("lbl_tsbPayeePropertyNo", tempValue, EnumExt.ControlValueType.text);
 
                 }
