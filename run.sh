@@ -22,10 +22,10 @@ wait_port() {
 
 start() {
   mkdir -p "$RUN"
-  python3 stubs/tds_sqlite.py $DB_PORT "$RUN/wellaNex.db" 005_wellaNexWeb/src/App_Data/wellaNex.sql > "$RUN/db.log" 2>&1 &
+  python3 stubs/tds_sqlite.py $DB_PORT "$RUN/wellaNex.db" src/wellaNex.Web/App_Data/wellaNex.sql > "$RUN/db.log" 2>&1 &
   echo $! > "$RUN/db.pid"
   wait_port $DB_PORT
-  MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$PWD/005_wellaNexWeb/src" /socket=tcp:127.0.0.1:9000 > "$RUN/fcgi.log" 2>&1 &
+  MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$PWD/src/wellaNex.Web" /socket=tcp:127.0.0.1:9000 > "$RUN/fcgi.log" 2>&1 &
   echo $! > "$RUN/fcgi.pid"
   mkdir -p "$RUN/tmp"
   nginx -p "$RUN" -c "$PWD/host/nginx.conf" > "$RUN/nginx.log" 2>&1 &
