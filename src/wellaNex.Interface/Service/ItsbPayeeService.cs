@@ -10,8 +10,7 @@ namespace wellaNex.Interface.Service
     /// </summary>
     public interface ItsbPayeeService
     {
-        
-int DeleteDataByKeys(string ptsbPayeeNo, string ptsbPayeeKind);
+        int DeleteDataByKeys(string ptsbPayeeNo, string ptsbPayeeKind);
 
         /// <summary>
         /// Searches by the values named by column (empty values are skipped) and returns one page;

@@ -200,7 +200,6 @@ namespace wellaNex.Web.FrmwellaNex_tsbPayee
         /// </summary>
         protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
         {
-            GridView gridview = (GridView)sender;
             string queryString = string.Empty;
             string tempValue = string.Empty;
             HyperLink hlk = null;
@@ -216,8 +215,6 @@ namespace wellaNex.Web.FrmwellaNex_tsbPayee
                         rowControl.SetControlValue("hlkSelect", "V");
 
                     queryString = Server.HtmlDecode(Server.UrlDecode(Request.RawUrl));
-
-                    tempValue = string.Empty;
 
                     hlk = rowControl.FindControl("hlkSelect") as HyperLink;
                     if (hlk != null)
@@ -252,12 +249,9 @@ namespace wellaNex.Web.FrmwellaNex_tsbPayee
                     if (this.PageBar.SelectedIndex == e.Row.RowIndex)
                         hlk.Text = "V";
 
-                    string KindName = data.tsbPayeeNo + "_" + data.tsbPayeeKind;
+                    string payeeKeys = data.tsbPayeeNo + "_" + data.tsbPayeeKind;
 
-                    rowControl.SetControlToolTip(KindName.ToString());
-
-
-                    tempValue = "";
+                    rowControl.SetControlToolTip(payeeKeys);
 
                     tempValue = _tsbCityService.SelectDataByKeys(data.tsbCityID).FirstOrDefault()?.tsbCityName;
                     rowControl.SetControlValue("lbl_tsbCityID", tempValue, EnumExt.ControlValueType.text);

@@ -116,7 +116,7 @@ namespace wellaNex.Web.FrmwellaNex_tsbPayee
             catch { }
         }
 
-      protected void Page_Load(object sender, EventArgs e)
+        protected void Page_Load(object sender, EventArgs e)
         {
             InitAllKeys();
 
@@ -326,9 +326,9 @@ namespace wellaNex.Web.FrmwellaNex_tsbPayee
 
                     if (this.FormStatus == PageFormStatus.New)
                     {
-                        using (var ipayeeDAO = new tsbPayeeDAO())
+                        using (var payeeDAO = new tsbPayeeDAO())
                         {
-                            if (ipayeeDAO.getData(tsbPayeeNo.Text) != null)
+                            if (payeeDAO.getData(tsbPayeeNo.Text) != null)
                             {
                                 JavaScriptExt.Alert("此統一編號(" + tsbPayeeNo.Text + ")已存在！");
                                 return;
@@ -340,7 +340,7 @@ namespace wellaNex.Web.FrmwellaNex_tsbPayee
                                 return;
                             }
 
-                            DBModel.tsbPayee _RepeatName = ipayeeDAO.getDataByName(tsbPayeeName.Text);
+                            DBModel.tsbPayee _RepeatName = payeeDAO.getDataByName(tsbPayeeName.Text);
                             if (_RepeatName != null)
                             {
                                 JavaScriptExt.Alert("此受款人名稱已存在！（統編：" + _RepeatName.tsbPayeeNo + " ）");
